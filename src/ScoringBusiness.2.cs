@@ -1319,8 +1319,8 @@ namespace ScoringBusiness
 
 				string locKRAJ;
 				// Region falls back to M009 when M014 is empty. M014 itself passes control when
-				// empty, because the empty string is accepted by ValidateCatValue only through the
-				// list it was given; M009 is not validated here.
+				// empty, because Control passes true to ValidateCatValue for it, which admits the
+				// empty string; M009 is not validated here.
 				if (string.Compare((string)AccountingStatement[(int) Field.M014],string.Empty) == 0)
 				{
 					locKRAJ = (string)AccountingStatement[(int) Field.M009];
@@ -1335,7 +1335,7 @@ namespace ScoringBusiness
 			public override void Control(object[] AccountingStatement)
 			{
 				ValidateClass Ve = new ValidateClass();
-				Ve.ValidateCatValue(false,(string) AccountingStatement[(int) Field.M014], LOAN_KRAJ.GetArrayList,"E351");
+				Ve.ValidateCatValue(true,(string) AccountingStatement[(int) Field.M014], LOAN_KRAJ.GetArrayList,"E351");
 				Ve.ValidateCatValue(false,(string)AccountingStatement[(int) Field.M017], LOAN_NDVZ.GetArrayList,"E352");
 				Ve.ValidateCatValue(false,(string)AccountingStatement[(int) Field.M018], LOAN_PRPO.GetArrayList,"E353");
 				Ve.ValidateCatValue(false,(string)AccountingStatement[(int) Field.M019], LOAN_STAV.GetArrayList,"E354");

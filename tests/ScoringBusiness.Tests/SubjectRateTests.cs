@@ -196,6 +196,15 @@ namespace ScoringBusiness.Tests
 			Assert.EndsWith(".1", Get(Reply, "Score"));
 		}
 
+		[Fact]
+		public void EmptyRegionFallsBackToM009()
+		{
+			XmlDocument Reply = Rate(Fonp01.Replace("<M014>CZ011</M014>", "<M014/>"));
+
+			Assert.Equal("", Errors(Reply));
+			Assert.Equal(Get(Rate(Fonp01), "Score"), Get(Reply, "Score"));
+		}
+
 		[Theory]
 		[InlineData("<M014>CZ011</M014>", "<M014>CZ000</M014>", "E351")]
 		[InlineData("<M017>LOAN_NDVZ_University</M017>", "<M017>University</M017>", "E352")]
