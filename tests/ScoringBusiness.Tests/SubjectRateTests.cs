@@ -59,6 +59,14 @@ namespace ScoringBusiness.Tests
 			return string.Join(" ", Reply.SelectNodes("//Error/Err").Cast<XmlNode>().Select(n => n.InnerText));
 		}
 
+		private static void AssertRejected(string Xml, string Expected)
+		{
+			XmlDocument Reply = Rate(Xml);
+
+			Assert.Equal(Expected, Errors(Reply));
+			Assert.Equal("", Get(Reply, "Score"));
+		}
+
 		[Theory]
 		[InlineData("SPPOPU01", Six, Values, "3.3.7", "eB5")]
 		[InlineData("SPPOPUZ01", Six, Values, "3.3.7", "eB5")]
@@ -145,10 +153,7 @@ namespace ScoringBusiness.Tests
 		[InlineData("<App_Type>Internal_eB</App_Type>", "", "E001")]
 		public void SimpleHeaderIsChecked(string Old, string New, string Expected)
 		{
-			XmlDocument Reply = Rate(Statement("SPPOPU01", Six, Values).Replace(Old, New));
-
-			Assert.Equal(Expected, Errors(Reply));
-			Assert.Equal("", Get(Reply, "Score"));
+			AssertRejected(Statement("SPPOPU01", Six, Values).Replace(Old, New), Expected);
 		}
 
 		[Theory]
@@ -159,10 +164,7 @@ namespace ScoringBusiness.Tests
 		[InlineData("DE01", De01, "2500 2000 100 150 150 150 150 150 150 200 200 -100", "E462")]
 		public void ItemsAreChecked(string Template, string Names, string Numbers, string Expected)
 		{
-			XmlDocument Reply = Rate(Statement(Template, Names, Numbers));
-
-			Assert.Equal(Expected, Errors(Reply));
-			Assert.Equal("", Get(Reply, "Score"));
+			AssertRejected(Statement(Template, Names, Numbers), Expected);
 		}
 
 		[Fact]
@@ -217,10 +219,7 @@ namespace ScoringBusiness.Tests
 		[InlineData("<M014>CZ011</M014>", "", "E314")]
 		public void Fonp01ItemsAreChecked(string Old, string New, string Expected)
 		{
-			XmlDocument Reply = Rate(Fonp01.Replace(Old, New));
-
-			Assert.Equal(Expected, Errors(Reply));
-			Assert.Equal("", Get(Reply, "Score"));
+			AssertRejected(Fonp01.Replace(Old, New), Expected);
 		}
 	}
 }
