@@ -1101,14 +1101,13 @@ namespace ScoringBusiness
 				}
 			}
 
-			public bool ValidateCatValue(bool povinnost, string hodnota, ArrayList list, string chyba)
+			public bool ValidateCatValue(bool allowEmpty, string hodnota, ArrayList list, string chyba)
 			{
 				bool state = false;
 				// Adds an empty string to the caller's list so an empty value passes. The list is
 				// modified, so callers pass a fresh copy (GetArrayList builds a new one on each
-				// read); passing a shared list would grow it on every call. Note the flag is named
-				// for "mandatory", yet true is what admits empty.
-				if (povinnost) list.Add(string.Empty);
+				// read); passing a shared list would grow it on every call.
+				if (allowEmpty) list.Add(string.Empty);
 				foreach (string Item in list)
 				{
 					if (string.Compare(hodnota,Item) == 0)

@@ -29,8 +29,8 @@ namespace ScoringBusiness
 				// The comparison is ordinal and case-sensitive, so "fonp01" takes the SIMPLE path.
 				if (string.Compare(StrTemplate0, "FONP01") == 0)
 				{
-					ALVIVIK.ScoringBusinessALVIVIK SBHYPO = new ALVIVIK.ScoringBusinessALVIVIK();
-					OutputDocument = SBHYPO.SubjectRate(Document);
+					ALVIVIK.ScoringBusinessALVIVIK SBALVIVIK = new ALVIVIK.ScoringBusinessALVIVIK();
+					OutputDocument = SBALVIVIK.SubjectRate(Document);
 				}
 				else
 				{
@@ -43,8 +43,8 @@ namespace ScoringBusiness
 				// Any failure, including a missing Template attribute or an exception thrown out
 				// of SIMPLE, is retried once through ALVIVIK. An exception thrown by ALVIVIK here is not
 				// caught.
-				ALVIVIK.ScoringBusinessALVIVIK SBHYPO = new ALVIVIK.ScoringBusinessALVIVIK();
-				OutputDocument = SBHYPO.SubjectRate(Document);
+				ALVIVIK.ScoringBusinessALVIVIK SBALVIVIK = new ALVIVIK.ScoringBusinessALVIVIK();
+				OutputDocument = SBALVIVIK.SubjectRate(Document);
 			}
 			return OutputDocument;
 
