@@ -155,34 +155,33 @@ namespace ScoringBusiness.ALVIVIK
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/ADKO_KRAJ").InnerText = scoring.ADKO_KRAJ_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/ADKO_KRAJ/@Low").InnerText = scoring.ADKO_KRAJ_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/ADKO_KRAJ/@High").InnerText = scoring.ADKO_KRAJ_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      // The weights are fixed here rather than read from scoring, so they must be kept in line
-      // with the scoring function by hand; with four decimals 0.609 is written as 0.6090.
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/ADKO_KRAJ/@Coef").InnerText = 0.609.ToString("N", CultureDefinition.GetmyNFIDot4());
+      // The weights are the scoring function's betas; with four decimals 0.609 is written as 0.6090.
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/ADKO_KRAJ/@Coef").InnerText = Scoring.Beta_ADKO_KRAJ.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/DSOZAM").InnerText = scoring.DSOZAM_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/DSOZAM/@Low").InnerText = scoring.DSOZAM_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/DSOZAM/@High").InnerText = scoring.DSOZAM_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/DSOZAM/@Coef").InnerText = 0.4911.ToString("N", CultureDefinition.GetmyNFIDot4());
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/DSOZAM/@Coef").InnerText = Scoring.Beta_DSOZAM.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_NDVZ").InnerText = scoring.LOAN_NDVZ_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_NDVZ/@Low").InnerText = scoring.LOAN_NDVZ_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_NDVZ/@High").InnerText = scoring.LOAN_NDVZ_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_NDVZ/@Coef").InnerText = 0.5981.ToString("N", CultureDefinition.GetmyNFIDot4());
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_NDVZ/@Coef").InnerText = Scoring.Beta_LOAN_NDVZ.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_PRPO").InnerText = scoring.LOAN_PRPO_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_PRPO/@Low").InnerText = scoring.LOAN_PRPO_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_PRPO/@High").InnerText = scoring.LOAN_PRPO_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_PRPO/@Coef").InnerText = 0.8734.ToString("N", CultureDefinition.GetmyNFIDot4());
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_PRPO/@Coef").InnerText = Scoring.Beta_LOAN_PRPO.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_SOZAM").InnerText = scoring.LOAN_SOZAM_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_SOZAM/@Low").InnerText = scoring.LOAN_SOZAM_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_SOZAM/@High").InnerText = scoring.LOAN_SOZAM_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_SOZAM/@Coef").InnerText = 0.3629.ToString("N", CultureDefinition.GetmyNFIDot4());
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_SOZAM/@Coef").InnerText = Scoring.Beta_LOAN_SOZAM.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_STAV").InnerText = scoring.LOAN_STAV_A.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_STAV/@Low").InnerText = scoring.LOAN_STAV_A.Left.ToString("N", CultureDefinition.GetmyNFIDot2());
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_STAV/@High").InnerText = scoring.LOAN_STAV_A.Right.ToString("N", CultureDefinition.GetmyNFIDot2());
-      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_STAV/@Coef").InnerText = 0.533.ToString("N", CultureDefinition.GetmyNFIDot4());
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/LOAN_STAV/@Coef").InnerText = Scoring.Beta_LOAN_STAV.ToString("N", CultureDefinition.GetmyNFIDot4());
 
       // The Score entry has no Coef attribute; only its High bound is written with four decimals.
       OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement/Protocol/Score").InnerText = scoring.score.CoefValue.ToString("N", CultureDefinition.GetmyNFIDot2());

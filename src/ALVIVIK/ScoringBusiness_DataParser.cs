@@ -183,7 +183,7 @@ namespace ScoringBusiness.ALVIVIK
 		/// Forty-six items, M001 to M046, at indexes 0 to 45, with codes E301 to E346 in the same
 		/// order.
 		/// </summary>
-		public DataParserFONP01() : base(46)
+		public DataParserFONP01() : base(DataStructFONP01.NumberOfAccountingStatementItems)
 		{
 		}
 

@@ -169,7 +169,7 @@ namespace ScoringBusiness.SIMPLE
 		/// Six items, SP001 to SP006, stored at indexes 0 to 5. The error codes E101 to E106 follow
 		/// the same order.
 		/// </summary>
-		public DataParserSPPOPU01() : base(6)
+		public DataParserSPPOPU01() : base(DataStructSPPOPU01.NumberOfAccountingStatementItems)
 		{
 		}
 
@@ -199,7 +199,7 @@ namespace ScoringBusiness.SIMPLE
 	/// </summary>
 	internal  class DataParserSPPOPUZ01 : DataParser
 	{
-		public DataParserSPPOPUZ01() : base(6)
+		public DataParserSPPOPUZ01() : base(DataStructSPPOPUZ01.NumberOfAccountingStatementItems)
 		{
 
 		}
@@ -229,7 +229,7 @@ namespace ScoringBusiness.SIMPLE
 		/// <summary>
 		/// Nine items, SP001 to SP009, with error codes E201 to E209.
 		/// </summary>
-		public DataParserSPOSVCDE01() : base(9)
+		public DataParserSPOSVCDE01() : base(DataStructSPOSVCDE01.NumberOfAccountingStatementItems)
 		{
 		}
 
@@ -259,7 +259,7 @@ namespace ScoringBusiness.SIMPLE
 	/// </summary>
 	internal  class DataParserSPOSVCPAU01 : DataParser
 	{
-		public DataParserSPOSVCPAU01() : base(9)
+		public DataParserSPOSVCPAU01() : base(DataStructSPOSVCPAU01.NumberOfAccountingStatementItems)
 		{
 
 		}
@@ -293,7 +293,7 @@ namespace ScoringBusiness.SIMPLE
 		/// <summary>
 		/// This template shares the six-item layout and the E10x codes of SPPOPU01.
 		/// </summary>
-		public DataParserSPOSVCPU01() : base(6)
+		public DataParserSPOSVCPU01() : base(DataStructSPOSVCPU01.NumberOfAccountingStatementItems)
 		{
 
 		}
@@ -321,7 +321,7 @@ namespace ScoringBusiness.SIMPLE
 	/// </summary>
 	internal  class DataParserSPOSVCPUZ01 : DataParser
 	{
-		public DataParserSPOSVCPUZ01() : base(6)
+		public DataParserSPOSVCPUZ01() : base(DataStructSPOSVCPUZ01.NumberOfAccountingStatementItems)
 		{
 
 		}
@@ -353,7 +353,7 @@ namespace ScoringBusiness.SIMPLE
 		/// Twelve items, but the element names are not consecutive: D010, D011, then Z001, Z003 to
 		/// Z008, Z010, Z011 and Z014.
 		/// </summary>
-		public DataParserDE01() : base(12)
+		public DataParserDE01() : base(DataStructDE01.NumberOfAccountingStatementItems)
 		{
 		}
 

@@ -165,7 +165,7 @@ namespace ScoringBusiness.SIMPLE
 		public override void Control(double[] AccountingStatement)
 		{
 			// první iterace jsou zárveň nezáporné
-			for (int i = 1; i < 6; i++)
+			for (int i = 1; i < NumberOfAccountingStatementItems; i++)
 			{
 				if (AccountingStatement[i] < 0)
 				{
