@@ -94,11 +94,9 @@ namespace ScoringBusiness
 				myNFIDot2.PositiveInfinitySymbol = "Inf";
 				myNFIDot2.NumberDecimalDigits = 2;
 				myNFIDot2.NumberDecimalSeparator = ".";
-				int[] myIntArray;
-				myIntArray = new int[] { 0 };
 				// Group size 0 with an empty separator prints numbers without thousands grouping,
 				// e.g. 12500.00.
-				myNFIDot2.NumberGroupSizes = myIntArray;
+				myNFIDot2.NumberGroupSizes = new int[] { 0 };
 				myNFIDot2.NumberGroupSeparator = "";
 
 				myNFIDot4 = new NumberFormatInfo();
@@ -106,8 +104,7 @@ namespace ScoringBusiness
 				myNFIDot4.PositiveInfinitySymbol = "Inf";
 				myNFIDot4.NumberDecimalDigits = 4;
 				myNFIDot4.NumberDecimalSeparator = ".";
-				myIntArray = new int[] { 0 };
-				myNFIDot4.NumberGroupSizes = myIntArray;
+				myNFIDot4.NumberGroupSizes = new int[] { 0 };
 				myNFIDot4.NumberGroupSeparator = "";
 			
 				myNFILine = new NumberFormatInfo();
@@ -115,8 +112,7 @@ namespace ScoringBusiness
 				myNFILine.PositiveInfinitySymbol = "Inf";
 				myNFILine.NumberDecimalDigits = 2;
 				myNFILine.NumberDecimalSeparator = ",";
-				myIntArray = new int[] { 0 };
-				myNFILine.NumberGroupSizes = myIntArray;
+				myNFILine.NumberGroupSizes = new int[] { 0 };
 				myNFILine.NumberGroupSeparator = "";
 			}
 		
@@ -196,7 +192,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 1; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 1; i < NumberOfAccountingStatementItems; i++)
 				{
 					if (AccountingStatement[i] < 0) Exception.AddErrorCode("E15" + (i + 1).ToString());
 				}
@@ -265,7 +261,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 0; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 0; i < NumberOfAccountingStatementItems; i++)
 				{
 					if ((AccountingStatement[i] < 0)) Exception.AddErrorCode("E25" + (i + 1).ToString());
 				}
@@ -325,7 +321,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 0; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 0; i < NumberOfAccountingStatementItems; i++)
 				{
 					if ((AccountingStatement[i] < 0)) Exception.AddErrorCode("E25" + (i + 1).ToString());
 				}
@@ -380,7 +376,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 1; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 1; i < NumberOfAccountingStatementItems; i++)
 				{
 					if (AccountingStatement[i] < 0) Exception.AddErrorCode("E15" + (i + 1).ToString());
 				}
@@ -441,7 +437,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 1; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 1; i < NumberOfAccountingStatementItems; i++)
 				{
 					if (AccountingStatement[i] < 0) Exception.AddErrorCode("E15" + (i + 1).ToString());
 				}
@@ -511,7 +507,7 @@ namespace ScoringBusiness
 			public override void Control(double[] AccountingStatement)
 			{
 				// all coefficients should be >= 0
-				for (int i = 0; i < (int) NumberOfAccountingStatementItems; i++)
+				for (int i = 0; i < NumberOfAccountingStatementItems; i++)
 				{
 					// Codes run from E451 for D010 to E462 for Z014.
 					if (AccountingStatement[i] < 0) Exception.AddErrorCode("E" + (450 + (i + 1)).ToString());
@@ -1006,9 +1002,7 @@ namespace ScoringBusiness
 				myNFIDot2.PositiveInfinitySymbol = "Inf";
 				myNFIDot2.NumberDecimalDigits = 2;
 				myNFIDot2.NumberDecimalSeparator = ".";
-				int[] myIntArray;
-				myIntArray = new int[] { 0 };
-				myNFIDot2.NumberGroupSizes = myIntArray;
+				myNFIDot2.NumberGroupSizes = new int[] { 0 };
 				myNFIDot2.NumberGroupSeparator = "";
 			
 				myNFIDot4 = new NumberFormatInfo();
@@ -1016,8 +1010,7 @@ namespace ScoringBusiness
 				myNFIDot4.PositiveInfinitySymbol = "Inf";
 				myNFIDot4.NumberDecimalDigits = 4;
 				myNFIDot4.NumberDecimalSeparator = ".";
-				myIntArray = new int[] { 0 };
-				myNFIDot4.NumberGroupSizes = myIntArray;
+				myNFIDot4.NumberGroupSizes = new int[] { 0 };
 				myNFIDot4.NumberGroupSeparator = "";
 			
 				myNFILine = new NumberFormatInfo();
@@ -1025,8 +1018,7 @@ namespace ScoringBusiness
 				myNFILine.PositiveInfinitySymbol = "Inf";
 				myNFILine.NumberDecimalDigits = 2;
 				myNFILine.NumberDecimalSeparator = ",";
-				myIntArray = new int[] { 0 };
-				myNFILine.NumberGroupSizes = myIntArray;
+				myNFILine.NumberGroupSizes = new int[] { 0 };
 				myNFILine.NumberGroupSeparator = "";
 			}
 		
@@ -1316,19 +1308,17 @@ namespace ScoringBusiness
 				datacoefficients.LOAN_SOZAM  = (string) AccountingStatement[(int) Field.M030];
 				datacoefficients.LOAN_STAV  = (string) AccountingStatement[(int) Field.M019];
 
-				string locKRAJ;
 				// Region falls back to M009 when M014 is empty. M014 itself passes control when
 				// empty, because Control passes true to ValidateCatValue for it, which admits the
 				// empty string; M009 is not validated here.
 				if (string.Compare((string)AccountingStatement[(int) Field.M014],string.Empty) == 0)
 				{
-					locKRAJ = (string)AccountingStatement[(int) Field.M009];
+					datacoefficients.KRAJ = (string)AccountingStatement[(int) Field.M009];
 				}
 				else
 				{
-					locKRAJ = (string)AccountingStatement[(int) Field.M014];
+					datacoefficients.KRAJ = (string)AccountingStatement[(int) Field.M014];
 				}
-				datacoefficients.KRAJ = locKRAJ;
 			}
 		
 			public override void Control(object[] AccountingStatement)

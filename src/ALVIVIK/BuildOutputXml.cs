@@ -87,8 +87,8 @@ namespace ScoringBusiness.ALVIVIK
       // LoadXml replaces any earlier content, so this must run before any other step writes into
       // the document.
       OutputXml.LoadXml(skeleton);
-      ((XmlAttribute)OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["Template"]).Value = header.Template.ToString();
-      ((XmlAttribute)OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["ID"]).Value = header.StatementID.ToString();
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["Template"].Value = header.Template.ToString();
+      OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["ID"].Value = header.StatementID.ToString();
       OutputXml.SelectSingleNode("/Application/PartyID").InnerText = header.PartyID;
       OutputXml.SelectSingleNode("/Application/PartyName").InnerText = header.PartyName;
       // The scoring date is the local server time when the answer is built, not a date taken from

@@ -161,13 +161,13 @@ namespace ScoringBusiness.ALVIVIK
                                     DECODE(DataIndicators.LOAN_STAV, LOAN_STAV.List[3], 2.0);
 
             //DSOZAM
-            DSOZAM_A.Left = Math.Log((double)(1), Math.E);
-            DSOZAM_A.Right = Math.Log((double)(5), Math.E);
+            DSOZAM_A.Left = Math.Log(1, Math.E);
+            DSOZAM_A.Right = Math.Log(5, Math.E);
             // Years above 5 are capped at 5, so the term stays between ln(1)=0 and ln(6)≈1.79.
             // Example: 12 years becomes ln(6). A negative value below -1 gives NaN, and NaN input
             // stays NaN.
             double next = DataIndicators.DSOZAM > 5 ? 5 : DataIndicators.DSOZAM;
-            DSOZAM_A.CoefValue = Math.Log((double)(next + 1), Math.E);
+            DSOZAM_A.CoefValue = Math.Log(next + 1, Math.E);
 
             #region SCORING
 

@@ -82,13 +82,13 @@ namespace ScoringBusiness.SIMPLE
             OutputXml.LoadXml(skeleton);
 
             //DLL version is setting in attribute
-            ((XmlNode)OutputXml.SelectSingleNode("/Application").Attributes["DllVersion"]).Value = version.ToString();
+            OutputXml.SelectSingleNode("/Application").Attributes["DllVersion"].Value = version.ToString();
 
             //Template attribute inserting
-            ((XmlNode)OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["Template"]).Value = header.Template.ToString();
+            OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["Template"].Value = header.Template.ToString();
 
             //ID attribute inserting
-            ((XmlNode)OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["ID"]).Value = header.StatementID.ToString();
+            OutputXml.SelectSingleNode("/Application/AccountingStatements/AccountingStatement").Attributes["ID"].Value = header.StatementID.ToString();
 
             //Inserting obtained value from Header
             OutputXml.SelectSingleNode("/Application/PartyID").InnerText = header.PartyID;
@@ -130,8 +130,7 @@ namespace ScoringBusiness.SIMPLE
             // becomes "1234.50" whatever the server culture is.
             prov.NumberDecimalDigits = 2;
             prov.NumberDecimalSeparator = ".";
-            int[] tv = { 0 };
-            prov.NumberGroupSizes = tv;
+            prov.NumberGroupSizes = new int[] { 0 };
             prov.NumberGroupSeparator = "";
 
             //protocol
